@@ -8,6 +8,7 @@ public class MusicController : MonoBehaviour
 {
     public static MusicController Instance;
     public AudioClip buttonAudioClip, bonusAudioClip, powerUpAudioClip, headShotClip;
+    private AudioSource audioSource;
 
     void Awake()
     {
@@ -24,30 +25,35 @@ public class MusicController : MonoBehaviour
 
     private void Start()
     {
-
+        audioSource = GetComponent<AudioSource>();
     }
 
     void CheckVolume()
     {
+        audioSource.volume = PlayerPrefs.GetInt("SOUND").Equals(1) ? 1 : 0;
     }
 
     public void PlayButtonSound()
     {
         CheckVolume();
+        audioSource.PlayOneShot(buttonAudioClip);
     }
 
     public void PlayBonusSound()
     {
         CheckVolume();
+        audioSource.PlayOneShot(bonusAudioClip);
     }
 
     public void PlayPowerUpSound()
     {
         CheckVolume();
+        audioSource.PlayOneShot(powerUpAudioClip);
     }
 
     public void PlayHeadShotSound()
     {
         CheckVolume();
+        audioSource.PlayOneShot(headShotClip);
     }
 }

@@ -13,7 +13,7 @@ public class TextTyper : MonoBehaviour {
     {
         text = GetComponent<Text>();
         text.text = string.Empty;
-        StopCoroutine(TypeText());
+        StopAllCoroutines();
         StartCoroutine(TypeText());
     }
     IEnumerator TypeText()
