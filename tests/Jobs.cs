@@ -30,10 +30,11 @@ public class Jobs : World
         Start();
         Assert.Equal(new[] { 250, 30, 50, 4, 6 }, new[] { "CASH", "GOLD", "ENERGY", "GRENADE", "HEALTHKIT" }.Select(Pref));
         Start();
+        var kept = Find("Ads_Manager");
         SceneManager.LoadScene("MainMenu");
         Run("wait 0.1");
         Assert.Equal(250, Pref("CASH"));
-        Assert.Single(Engine.Objects, o => o.name == "Ads_Manager");
+        Assert.Same(kept, Assert.Single(Engine.Objects, o => o.name == "Ads_Manager"));
     }
 
     [Fact]

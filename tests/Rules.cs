@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -34,6 +35,26 @@ public class Rules : World
         Start("MainMenuManager _SpinWheelButton", "wheel _SpinButton", "wait 6");
         Assert.Equal(4, Pref("GOLD"));
         Assert.False(Shown("rewardPanel"));
+    }
+
+    [Fact]
+    public void SpinWheel_EachPrizePanelCollectsItsPrize()
+    {
+        PlayerPrefs.SetInt("MyFirstPlay", 1);
+        PlayerPrefs.SetInt("GOLD", 1000);
+        Start("MainMenuManager _SpinWheelButton");
+        var prizes = new Dictionary<string, (string key, int amount)> { ["energyPanel"] = ("ENERGY", 10), ["goldPanel"] = ("GOLD", 5), ["cashPanel"] = ("CASH", 200), ["grenadePanel"] = ("GRENADE", 1) };
+        var seen = new HashSet<string>();
+        for (int spin = 0; spin < 60 && seen.Count < 4; spin++)
+        {
+            Run("wheel _SpinButton", "wait 6");
+            var (key, amount) = prizes[prizes.Keys.Single(Shown)];
+            int before = Pref(key);
+            Run("wheel _CollectButton");
+            Assert.Equal(before + amount, Pref(key));
+            seen.Add(key);
+        }
+        Assert.Equal(4, seen.Count);
     }
 
     [Fact]

@@ -64,8 +64,11 @@ namespace UnityEngine.Purchasing
 
     public static class UnityPurchasing
     {
-        public static void Initialize(IStoreListener listener, ConfigurationBuilder builder) =>
-            listener.OnInitialized(new StoreController { listener = listener, products = builder.products }, new StoreController());
+        public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
+        {
+            var controller = new StoreController { listener = listener, products = builder.products };
+            listener.OnInitialized(controller, controller);
+        }
     }
 
     public class StoreController : IStoreController, IExtensionProvider
