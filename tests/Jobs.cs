@@ -184,9 +184,10 @@ public class Jobs : World
         Assert.Single(RewardPanels, Shown);
         Assert.Equal(0, Pref("FREESPIN"));
         Assert.StartsWith("11:59:5", TextOf("timeText"));
-        int total = Pref("CASH") + Pref("GOLD") + Pref("ENERGY") + Pref("GRENADE");
+        int Total() => Pref("CASH") + Pref("GOLD") + Pref("ENERGY") + Pref("GRENADE");
+        int total = Total();
         Run("wheel _CollectButton");
-        Assert.True(Pref("CASH") + Pref("GOLD") + Pref("ENERGY") + Pref("GRENADE") > total && !Shown("rewardPanel"));
+        Assert.True(Total() > total && !Shown("rewardPanel"));
 
         int gold = Pref("GOLD");
         Run("wheel _FreeButton", "wheel _SpinButton");

@@ -27,7 +27,10 @@ namespace UnityEngine
             file = path;
             if (!File.Exists(path)) return;
             foreach (var line in File.ReadAllLines(path))
-                if (line.IndexOf('=') > 0) prefs[line.Substring(0, line.IndexOf('='))] = line.Substring(line.IndexOf('=') + 1);
+            {
+                int split = line.IndexOf('=');
+                if (split > 0) prefs[line.Substring(0, split)] = line.Substring(split + 1);
+            }
         }
 
         public static void Save()
