@@ -20,6 +20,7 @@ public class PlayerProfile : MonoBehaviour {
         playerDeath.text = PlayerPrefs.GetInt("PLAYERDEATH").ToString();
         headShots.text = PlayerPrefs.GetInt("TOTALHEADSHOTS").ToString();
         gunsBought.text = PlayerPrefs.GetInt("GUNSBOUGHT").ToString();
+        itemsBought.text = PlayerPrefs.GetInt("ITEMSBOUGHT").ToString();
     }
     public void _SetPlayerName(string name)
     {
