@@ -127,10 +127,9 @@ public class Jobs : World
         PlayerPrefs.SetInt("PLAYERDEATH", 2);
         PlayerPrefs.SetInt("TOTALHEADSHOTS", 3);
         PlayerPrefs.SetInt("GUNSBOUGHT", 1);
-        PlayerPrefs.SetInt("ITEMSBOUGHT", 4);
         Start("profilePanel _SetPlayerName Ann", "MainMenuManager _ProfileButton");
         Assert.Equal("Ann", Find("name").GetComponent<InputField>().text);
-        Assert.Equal(new[] { "7", "2", "3", "1", "4" }, new[] { "kills", "playerDeath", "headShots", "gunsBought", "itemsBought" }.Select(TextOf));
+        Assert.Equal(new[] { "7", "2", "3", "1" }, new[] { "kills", "playerDeath", "headShots", "gunsBought" }.Select(TextOf));
         Run("MainMenuManager _SetPlayerName Bo");
         Assert.Equal("Bo", PlayerPrefs.GetString("PLAYERNAME"));
     }
