@@ -8,10 +8,10 @@ public class Ads_Manager : MonoBehaviour
     #endregion
     private void Start()
     {
-             FristPlayGame();
+             FirstPlayGame();
              Single();
     }
-    private void FristPlayGame()
+    private void FirstPlayGame()
     {
         if (PlayerPrefs.GetInt("MyFirstPlay") == 0)
         {

@@ -11,10 +11,10 @@ public class Preloader : MonoBehaviour
     {
         // Applies for the rest of the session, not only during loading.
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
-        StartCoroutine(LoadManiMenu());
+        StartCoroutine(LoadMainMenu());
     }
 
-    IEnumerator LoadManiMenu()
+    IEnumerator LoadMainMenu()
     {
         yield return new WaitForSeconds(1f);
         SceneManager.LoadScene("MainMenu");
