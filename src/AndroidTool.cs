@@ -5,14 +5,14 @@ public class AndroidTool : MonoBehaviour
 {
     #region 静态变量
     static string objName = "AndroidObj";
-    static string gameVideo1 = "GameVideo1";
-    static string gameVideo2 = "ChaPing";
-    static string gameVideo3 = "BtnChaPing";
-    static string gameVideo4 = "KeFu";
-    static string gameVideo5 = "MoreGame";
-    static string gameVideo6 = "U3DToAndroidExit";
-    static string gameVideo7 = "TimerAD";
-    static string gameVideo8 = "DeleteAllAD";
+    static string rewardedVideo = "GameVideo1";
+    static string interstitial = "ChaPing";
+    static string buttonInterstitial = "BtnChaPing";
+    static string customerService = "KeFu";
+    static string moreGames = "MoreGame";
+    static string exitAd = "U3DToAndroidExit";
+    static string timerAd = "TimerAD";
+    static string deleteAllAd = "DeleteAllAD";
     static string showBanner = "ShowBanner";
     static string Version = "Version";
     static string showPrivacy = "showPrivacy";
@@ -54,7 +54,7 @@ public class AndroidTool : MonoBehaviour
 
     public void IniVersion()
     {
-        Debug.Log(string.Format("选择版本"));
+        Debug.Log("选择版本");
         jo.Call(Version);
     }
     /// <summary>
@@ -66,18 +66,17 @@ public class AndroidTool : MonoBehaviour
     public void CallAdEvent(AndroidToolEnum type, AdCallBack callBack)
     {
         actions[(int)type] = callBack;
-        Ad1Func(type);
+        PlayRewardedVideo(type);
     }
 
     /// <summary>
     /// 激励视频广告
     /// </summary>
-    /// <param name="i"></param>
-    void Ad1Func(AndroidToolEnum i = AndroidToolEnum.None)
+    /// <param name="type"></param>
+    void PlayRewardedVideo(AndroidToolEnum type = AndroidToolEnum.None)
     {
-        int _adInt = (int)i;
-        Debug.Log(string.Format("视频广告{0}", i));
-        jo.Call(gameVideo1, _adInt.ToString());
+        Debug.Log(string.Format("视频广告{0}", type));
+        jo.Call(rewardedVideo, ((int)type).ToString());
     }
 
     /// <summary>
@@ -85,8 +84,8 @@ public class AndroidTool : MonoBehaviour
     /// </summary>
     public void Ad2Func()
     {
-        Debug.Log(string.Format("插屏广告"));
-        jo.Call(gameVideo2);
+        Debug.Log("插屏广告");
+        jo.Call(interstitial);
     }
 
     /// <summary>
@@ -94,8 +93,8 @@ public class AndroidTool : MonoBehaviour
     /// </summary>
     public void Ad3Func()
     {
-        Debug.Log(string.Format("按钮插屏广告"));
-        jo.Call(gameVideo3);
+        Debug.Log("按钮插屏广告");
+        jo.Call(buttonInterstitial);
     }
 
     /// <summary>
@@ -103,7 +102,7 @@ public class AndroidTool : MonoBehaviour
     /// </summary>
     public void AdBanner()
     {
-        Debug.Log(string.Format("Banner广告"));
+        Debug.Log("Banner广告");
         jo.Call(showBanner);
     }
 
@@ -112,20 +111,20 @@ public class AndroidTool : MonoBehaviour
     /// </summary>
     public void ShowYs()
     {
-        Debug.Log(string.Format("显示隐私协议"));
+        Debug.Log("显示隐私协议");
         jo.Call(showPrivacy);
     }
 
     public void KeFu()
     {
         Debug.Log("联系客服");
-        jo.Call(gameVideo4);
+        jo.Call(customerService);
     }
 
     public void MoreGame()
     {
         Debug.Log("更多精彩");
-        jo.Call(gameVideo5);
+        jo.Call(moreGames);
     }
     /// <summary>
     /// 退出广告
@@ -133,7 +132,7 @@ public class AndroidTool : MonoBehaviour
     public void ExitCallBack()
     {
         Debug.Log("退出广告");
-        jo.Call(gameVideo6);
+        jo.Call(exitAd);
     }
     /// <summary>
     /// 定时广告
@@ -142,7 +141,7 @@ public class AndroidTool : MonoBehaviour
     {
         Debug.Log("计时广告");
         
-        jo.Call(gameVideo7);
+        jo.Call(timerAd);
     }
     /// <summary>
     /// 删除定时广告
@@ -150,18 +149,18 @@ public class AndroidTool : MonoBehaviour
     public void DeleteAllAD()
     {
         Debug.Log("删除广告");
-        jo.Call(gameVideo8);
+        jo.Call(deleteAllAd);
     }
 
     //视频广告回调
     void AdSuccessCallBack(string iStr = "0")
     {
-        int a = int.Parse(iStr);
-        if (actions[a] == null)
+        int type = int.Parse(iStr);
+        if (actions[type] == null)
         {
-            throw new Exception(string.Format("此委托没有数据{0}", (AndroidToolEnum)a));
+            throw new Exception(string.Format("此委托没有数据{0}", (AndroidToolEnum)type));
         }
-        ((AdCallBack)actions[a])();
+        ((AdCallBack)actions[type])();
     }
 
     /// <summary>
@@ -171,12 +170,12 @@ public class AndroidTool : MonoBehaviour
     /// <param name="callBack"></param>
     public void RemoveEvent(AndroidToolEnum type, AdCallBack callBack)
     {
-        actions[(int)type] = (AdCallBack)Delegate.Remove(actions[(int)type], callBack);
+        actions[(int)type] = Delegate.Remove(actions[(int)type], callBack);
     }
 
-    public void SetVersion(string _A)
+    public void SetVersion(string version)
     {
-        PlayerPrefs.SetString("VersionNum", _A);
+        PlayerPrefs.SetString("VersionNum", version);
     }
     public string GetVersion()
     {
