@@ -53,8 +53,7 @@ public class SpinWheelManager : MonoBehaviour
         {
             // SPINTIME is written with DateTime.Now.ToString and parsed with the current culture,
             // so both must use the same format.
-            string getVal = PlayerPrefs.GetString("SPINTIME");
-            DateTime oldDate = Convert.ToDateTime(getVal);
+            DateTime oldDate = Convert.ToDateTime(PlayerPrefs.GetString("SPINTIME"));
             DateTime newDate = DateTime.Now;
 
             TimeSpan difference = newDate.Subtract(oldDate);
