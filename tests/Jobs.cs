@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of ../shared/JOBS.md, through the host's scenes and commands.
+/// One test for each thing a player does, through the host's scenes and commands.
 /// </summary>
 public class Jobs : World
 {

@@ -6,7 +6,7 @@ using UnityEngine.Purchasing;
 using Xunit;
 
 /// <summary>
-/// The rules and error paths that the jobs rest on.
+/// The rules and error paths that the player's actions rest on.
 /// </summary>
 public class Rules : World
 {
